@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component with no behaviour.
+/// </summary>
+public class PathComponent : MonoBehaviour
+{
+	// Use this for initialization
+	void Start ()
+	{
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	
+	}
+}

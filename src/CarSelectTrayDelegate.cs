@@ -68,11 +68,22 @@ public class CarSelectTrayDelegate : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Only records which car was asked for.
+	/// Asks the app store for the car; a paid answer stores its ownership key and selects it.
 	/// </summary>
 	private void onPurchaseCar(int carNumber)
 	{
 		purchaseCar = carNumber;
+		AppStore.Purchase("Car" + carNumber, onPurchaseResult);
+	}
+	
+	private void onPurchaseResult(bool pPaid)
+	{
+		if(pPaid)
+		{
+			PlayerPrefs.SetInt("BoughtCar"+purchaseCar, 1);
+			PlayerPrefs.SetInt("CarSelected", purchaseCar);
+			setSelectedAs(purchaseCar);
+		}
 	}
 	
 	private void checkPurchaseState()

@@ -80,6 +80,11 @@ public class Equalizer : MonoBehaviour
 			mbFinishedLoadingTrack = false;
 			_ScreenManager.LoadScreen("InvalidPopUpItemManager");
 		}
+		else
+		{
+			audio.clip = new WWW("file://" + mediaFilePath).GetAudioClip(false, false);
+			mbFinishedLoadingTrack = true;
+		}
 	}
 	
 	#region SPECTRUM CALLBACK

@@ -28,10 +28,15 @@ public class MainMenuItemManager : GUIItemsManager {
 			} 
             else if(item.name == "SelectTrack")
 			{
-				// Loads the game directly, skipping the loading screen; the Difficulty stored
-				// earlier, or 0, applies.
-				Application.LoadLevel("GameScene");
+				audio.PlayOneShot(audio.clip);
+				_screenManager.LoadScreen("DifficultyMenuItemManager");
 			}
+            else if (item.name == "Scores")
+            {
+                audio.PlayOneShot(audio.clip);
+                _screenManager.userdata = "loadScore";
+                _screenManager.LoadScreen("LoadingItemManager");
+            }
             else if (item.name == "BackToHomeButton")
             {
                 audio.PlayOneShot(audio.clip);
@@ -55,5 +60,15 @@ public class MainMenuItemManager : GUIItemsManager {
 	}
     void OnPurchase ()
     {
+        AppStore.Purchase("RemoveAds", onPurchaseResult);
+    }
+
+    void onPurchaseResult (bool pPaid)
+    {
+        if (pPaid && _RemoveAds != null)
+        {
+            PlayerPrefs.SetInt("RemovedAds", 1);
+            _RemoveAds.setDisabled(true);
+        }
     }
 }

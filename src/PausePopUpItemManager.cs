@@ -24,7 +24,7 @@ public class PausePopUpItemManager : GUIItemsManager {
 			{
 				audio.PlayOneShot(audio.clip);
 				// Resuming undoes both parts of pausing: the Equalizer pause and time scale 0.
-				_screenManager.LoadScreen("HudItemManager");
+				_screenManager.LoadScreen("HudMenuItemManager");
 
                 GameObject equalizer = GameObject.Find("Equalizer");
                 equalizer.GetComponent<Equalizer>().PauseGame(false);

@@ -51,6 +51,7 @@ public class ScoreMenuItemManager : GUIItemsManager {
                 }
             else if (item.name == "GameCenter")
             {
+                Social.ShowLeaderboardUI();
             }
 
 		}

@@ -42,42 +42,38 @@ public static class Program
 
 	static bool run(string[] words)
 	{
-		float seconds = 0;
-		if(words.Length == 3 && !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) return false;
-		switch(words[0] + words.Length)
+		// A name to tap or show may hold spaces: it is the rest of the line.
+		string name = string.Join(" ", words, 1, words.Length - 1);
+		if(words[0] == "show" && words.Length == 1) show();
+		else if(words[0] == "show") showObject(name);
+		else if(words[0] == "tap" && words.Length > 1)
 		{
-			case "tap2":
-				if(!Engine.Tap(words[1])) Console.WriteLine("no active object " + words[1]);
-				Engine.Step();
-				return true;
-			case "key2":
-				Input.SetKey(words[1], true);
-				Engine.Step();
-				Input.SetKey(words[1], false);
-				return true;
-			case "hold3":
-				Input.SetKey(words[1], true);
-				Engine.Run(seconds);
-				Input.SetKey(words[1], false);
-				return true;
-			case "touch3":
-				if(!float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)) return false;
-				Input.touches = new Touch[] { new Touch { position = new Vector2(x * Screen.width, Screen.height / 2) } };
-				Engine.Run(seconds);
-				Input.touches = new Touch[0];
-				return true;
-			case "wait2":
-				if(!float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) return false;
-				Engine.Run(seconds);
-				return true;
-			case "show1":
-				show();
-				return true;
-			case "show2":
-				showObject(words[1]);
-				return true;
+			if(Engine.Tap(name)) Engine.Step();
+			else Console.WriteLine("no active object " + name);
 		}
-		return false;
+		else if(words[0] == "key" && words.Length == 2) holdKey(words[1], Engine.FrameTime);
+		else if(words[0] == "wait" && words.Length == 2 && number(words[1], out float seconds)) Engine.Run(seconds);
+		else if(words[0] == "hold" && words.Length == 3 && number(words[2], out seconds)) holdKey(words[1], seconds);
+		else if(words[0] == "touch" && words.Length == 3 && number(words[1], out float x) && number(words[2], out seconds))
+		{
+			Input.touches = new Touch[] { new Touch { position = new Vector2(x * Screen.width, Screen.height / 2) } };
+			Engine.Run(seconds);
+			Input.touches = new Touch[0];
+		}
+		else return false;
+		return true;
+	}
+
+	static bool number(string pText, out float pValue)
+	{
+		return float.TryParse(pText, NumberStyles.Float, CultureInfo.InvariantCulture, out pValue);
+	}
+
+	static void holdKey(string pKey, float pSeconds)
+	{
+		Input.SetKey(pKey, true);
+		Engine.Run(pSeconds);
+		Input.SetKey(pKey, false);
 	}
 
 	/// <summary>The scene, the shown screens and their items, the texts and the camera.</summary>

@@ -250,7 +250,9 @@ public static class Scenes
 		LoadingItemManager loading = screen<LoadingItemManager>();
 		guiText("LoadingText", loading.gameObject, "Loading...");
 
-		GameObject equalizerObject = obj("Equalizer", cameraObject, 0, 2, 10);
+		// The HUD stands still (the engine would draw it with a camera of its own): AudioBar moves
+		// in world space.
+		GameObject equalizerObject = obj("Equalizer", null, 0, 2, 10);
 		Equalizer equalizer = equalizerObject.AddComponent<Equalizer>();
 		equalizerObject.AddComponent<SpectrumAnalyzer>();
 		CurvedControls curve = equalizerObject.AddComponent<CurvedControls>();

@@ -82,6 +82,7 @@ public class CarSelectTrayDelegate : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("BoughtCar"+purchaseCar, 1);
 			PlayerPrefs.SetInt("CarSelected", purchaseCar);
+			checkPurchaseState();
 			setSelectedAs(purchaseCar);
 		}
 	}

@@ -65,10 +65,11 @@ public class MainMenuItemManager : GUIItemsManager {
 
     void onPurchaseResult (bool pPaid)
     {
-        if (pPaid && _RemoveAds != null)
+        if (pPaid)
         {
             PlayerPrefs.SetInt("RemovedAds", 1);
-            _RemoveAds.setDisabled(true);
+            if (_RemoveAds != null)
+                _RemoveAds.setDisabled(true);
         }
     }
 }

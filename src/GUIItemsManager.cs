@@ -16,7 +16,7 @@ public enum eGUI_ITEMS_MANAGER_STATE
 public class GUIItemsManager : MonoBehaviour
 {
 	public ScreenManager _screenManager;
-	public Vector2 _AnimationOffset = new Vector2(0, 10);
+	public Vector3 _AnimationOffset = new Vector3(0, 10, 0);
 	public float _AnimationDuration = 0.3f;
 	protected eGUI_ITEMS_MANAGER_STATE meState;
 	

@@ -7,8 +7,8 @@ namespace UnityEngine
 	/// <summary>A blank texture.</summary>
 	public class Texture2D : Object
 	{
-		public int width, height;
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public int width;
+		public Texture2D(int width, int height) { this.width = width; }
 	}
 
 	public class Material : Object

@@ -128,9 +128,19 @@ public class GameTests : Play
 		Assert.Equal(1000 - penalty, Score._Score);
 		Assert.Equal(new[] { "hit" }, Engine.Sounds);
 		Assert.Equal("-" + penalty + " pts", Text("ScoreIndicator(Clone)"));
+		Transform indicator = Find("ScoreIndicator(Clone)").transform;
+		Material text = indicator.renderer.material;
+		float y = indicator.localPosition.y, alpha = text.color.a;
 		Engine.Step();
 		Assert.NotEqual(0, Camera.eulerAngles.x);
-		Engine.Run(1.1f);
+		Engine.Run(0.25f);
+		Assert.InRange(indicator.localPosition.y - y, 0.8f, 1.2f);
+		Assert.InRange(text.color.a, alpha * 0.7f, alpha * 0.8f);
+		Engine.Run(0.35f);
+		Assert.Equal(y + 2, indicator.localPosition.y, 3);
+		Assert.InRange(text.color.a, alpha * 0.35f, alpha * 0.45f);
+		Assert.NotNull(Find("ScoreIndicator(Clone)"));
+		Engine.Run(0.5f);
 		Assert.Null(Find("ScoreIndicator(Clone)"));
 		Drop(false);
 		Assert.Equal(1000 - penalty + bonus, Score._Score);
@@ -204,9 +214,10 @@ public class GameTests : Play
 	[Fact]
 	public void Pause_StopsAudioCarAndTimeThenPlayRetryAndHomeWork()
 	{
-		Load("GameScene", 7.5f);
+		Load("GameScene", 6.5f);
 		AudioSource audio = Find("Equalizer").audio;
 		Animation car = Get<Animation>("CarModel0(Clone)");
+		Assert.False(car.isPlaying);
 		Tap("PauseButton");
 		Assert.Equal(0, Time.timeScale);
 		Assert.False(audio.isPlaying);
@@ -216,7 +227,9 @@ public class GameTests : Play
 		Engine.Run(1);
 		Assert.Equal(z, Camera.position.z);
 		Assert.Equal(time, Text("TrackTime"));
+		Assert.False(car.isPlaying);
 		Tap("PlayButton");
+		Assert.True(car.isPlaying);
 		Assert.Equal(1, Time.timeScale);
 		Assert.True(audio.isPlaying);
 		Assert.InRange(audio.time, played, played + 1);

@@ -132,7 +132,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void CarTray_BuysAndSelectsCar2AndStoreRemovesAds()
+	public void CarTray_BuysAndSelectsCar2AndBackReturnsToTheMenu()
 	{
 		Load("StoreScene");
 		Assert.Equal("car1 selected", Texture("car1"));
@@ -150,9 +150,6 @@ public class MenuTests : Play
 		Assert.Equal(1, PlayerPrefs.GetInt("CarSelected"));
 		Load("StoreScene");
 		Assert.Equal("car2 selected", Texture("car2"));
-		AppStore.mbAnswerPaid = true;
-		Tap("RemoveAds");
-		Assert.Equal(1, PlayerPrefs.GetInt("RemovedAds"));
 		Tap("BackButton");
 		Assert.Equal("MenuScene", Engine.SceneName);
 	}

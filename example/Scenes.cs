@@ -174,7 +174,7 @@ public static class Scenes
 		CarScript carScript = car.AddComponent<CarScript>();
 		PlayerJump jump = car.AddComponent<PlayerJump>();
 		jump._TargetObjectTransform = car.transform;
-		jump._Amplitude = 0.01f;
+		jump._Amplitude = 0.5f;
 		cameraScr._CarObject = car;
 		cameraScr._AngleOffsetFromcenter = 0.5f;
 

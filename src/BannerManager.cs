@@ -57,7 +57,7 @@ public class BannerManager : MonoBehaviour
 	
 	private void CreateObstacle()
 	{ 
-		int selector = Random.Range(0,10);
+		int selector = Random.Range(0,11);
 		// Each flag is 0 or 1. A pattern may be mirrored across lanes, along z, or both.
 		int reversedHorizontalFlag = Random.Range(0,2);
 		int reversedVerticalFlag = Random.Range(0,2);

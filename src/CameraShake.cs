@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Jitters the rotation with an intensity that starts at 0.2 and loses 0.01 per frame, about 20
-/// frames in all. It then zeroes the other objects and fires the callback.
+/// frames in all. It then restores the rotation, fires the callback and zeroes the other objects.
 /// </summary>
 public class CameraShake : MonoBehaviour {
     public delegate void CallBack();
@@ -44,14 +44,17 @@ public class CameraShake : MonoBehaviour {
 		else if(Shaking)
 		{
 			Shaking = false;
-			if(ShakeCallBack!=null)
-				ShakeCallBack();
+			transform.eulerAngles = OriginalRot;
+			// Cleared before the call so each DoShake fires its callback at most once, and a shake
+			// the callback starts keeps its own.
+			CallBack callBack = ShakeCallBack;
+			ShakeCallBack = null;
+			if(callBack!=null)
+				callBack();
 			for(int i = 0;i<_OtherObjects.Length;i++)
 			{
 				_OtherObjects[i].transform.eulerAngles = Vector3.zero;
 			}
-			// Cleared so each DoShake fires its callback at most once.
-			ShakeCallBack = null;
 		}
 	}
 

@@ -8,7 +8,7 @@ public class PlayerJump : MonoBehaviour
 	public float mfAngle = 0;
 	
 	public float _Duration = 1;
-	public float _Amplitude = 0.003f;
+	public float _Amplitude = 0.18f;
 	private float mfRate = 1;
 	
 	public Transform _TargetObjectTransform;
@@ -45,7 +45,7 @@ public class PlayerJump : MonoBehaviour
 			
 				float val = Mathf.Sin(mfAngle);
 			
-				_TargetObjectTransform.Translate(0, _Amplitude * val * dir, 0);
+				_TargetObjectTransform.Translate(0, _Amplitude * val * dir * Time.deltaTime, 0);
 			
 				mfAngle += 1 * mfRate * Time.deltaTime;
 			}

@@ -44,10 +44,9 @@ public class ScoreManager : MonoBehaviour
 	public void doAnimatedText(string pPoints, Color pTextColor, Vector3 pos)
 	{
 		// The indicator is placed relative to the camera, so pos is a camera-space offset.
-		GameObject scoreIndic = Instantiate(_ScoreIndicatorPrefab, _MainCamera.transform.position+pos,Quaternion.identity) as GameObject;
-		
 		if(_MainCamera != null)
 		{
+			GameObject scoreIndic = Instantiate(_ScoreIndicatorPrefab, _MainCamera.transform.position+pos,Quaternion.identity) as GameObject;
 			scoreIndic.transform.parent = _MainCamera.transform;
 			scoreIndic.GetComponent<TextMesh>().text = pPoints;
 			scoreIndic.GetComponent<TextMesh>().renderer.material.color = pTextColor;

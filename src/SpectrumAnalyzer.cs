@@ -48,8 +48,8 @@ public class SpectrumAnalyzer : MonoBehaviour {
         for (var i = 1; i < spectrumSize - 1; i++)
         {
             // Magnitudes below 1 give negative logs, which is why Abs is applied to the band
-            // averages below.
-            var v = Mathf.Log(spec[i - 1]);
+            // averages below. A silent bin counts as the smallest magnitude, keeping the log finite.
+            var v = Mathf.Log(Mathf.Max(spec[i - 1], Mathf.Epsilon));
             if(i <= spectrumSize/4)
             {
                 freq1SetVariance += v;

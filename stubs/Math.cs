@@ -66,8 +66,10 @@ namespace UnityEngine
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
+		public const float Epsilon = float.Epsilon;
 		public static float Log(float f) { return (float)Math.Log(f); }
 		public static float Min(float a, float b) { return Math.Min(a, b); }
+		public static float Max(float a, float b) { return Math.Max(a, b); }
 	}
 
 	public static class Random

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -38,6 +39,14 @@ public class GameTests : Play
 		Assert.Contains(bars, b => b._EqualizerUnits.Count(u => u.activeSelf) < 10);
 		Engine.Run(0.5f);
 		Assert.NotEqual(first, bars.Select(b => b._VolumeLevel).ToArray());
+
+		// A silent start gives finite values, and the pacing follows the music after it.
+		Scenes.Register(Clip(Path.Combine(Path.GetTempPath(), "drive-tests", "quiet.wav"), 70, 2));
+		Load("GameScene", 0.6f);
+		bars = Get<Equalizer>("Equalizer")._EqualizerBars;
+		Assert.All(bars, b => Assert.True(float.IsFinite(b._VolumeLevel)));
+		Engine.Run(12);
+		Assert.NotEqual(2, Get<CameraScr>("Main Camera").mfTargetSpeed);
 	}
 
 	[Fact]
@@ -170,16 +179,19 @@ public class GameTests : Play
 		Assert.Equal(800, Score._Score);
 	}
 
-	[Fact]
-	public void Jump_LiftsTheCarAlongOneSinePeriod()
+	[Theory]
+	[InlineData(1)]
+	[InlineData(0.5f)]
+	public void Jump_LiftsTheCarAlongOneSinePeriod(float frameTimeScale)
 	{
 		Load("GameScene");
+		Time.timeScale = frameTimeScale;
 		Transform car = Find("Car").transform;
 		float y = car.localPosition.y;
 		Hold("space");
-		Engine.Run(3.1f);
+		Engine.Run(3.1f / frameTimeScale);
 		Assert.InRange(car.localPosition.y - y, 0.95f, 1.05f);
-		Engine.Run(3);
+		Engine.Run(3 / frameTimeScale);
 		float end = car.localPosition.y;
 		Assert.InRange(end - y, 0, 0.05f);
 		Engine.Run(0.5f);

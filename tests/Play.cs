@@ -11,13 +11,13 @@ public abstract class Play : System.IDisposable
 	protected static readonly string LongPath = Path.Combine(Path.GetTempPath(), "drive-tests", Title + ".wav");
 	protected static readonly AudioClip Long = Clip(LongPath, 70), Short = Clip(Path.Combine(Path.GetTempPath(), "drive-tests", "short.wav"), 30);
 
-	static AudioClip Clip(string path, int seconds)
+	protected static AudioClip Clip(string path, int seconds, int silent = 0)
 	{
 		Directory.CreateDirectory(Path.GetDirectoryName(path));
 		var noise = new System.Random(seconds);
 		using(var w = new WaveFileWriter(path, new WaveFormat(8000, 16, 1)))
 			for(int i = 0;i<seconds * 8000;i++)
-				w.WriteSample(0.4f * (float)System.Math.Sin(i * 0.35) + 0.1f * (float)noise.NextDouble());
+				w.WriteSample(i < silent * 8000 ? 0 : 0.4f * (float)System.Math.Sin(i * 0.35) + 0.1f * (float)noise.NextDouble());
 		return new WWW(path).GetAudioClip(false, false);
 	}
 

@@ -29,8 +29,8 @@ public class AspectCorrector : MonoBehaviour
 			float screeBaseAspectRet = baseAspectRatio.x/baseAspectRatio.y;
 			float screenHeight;
 			float screenWidth;
-			screenWidth=(float)Screen.width;
-			screenHeight=(float)Screen.height;
+			screenWidth=Screen.width;
+			screenHeight=Screen.height;
 			float newAspectRet = screenWidth/screenHeight;
 			float ratioChange = newAspectRet/screeBaseAspectRet;
 			// Half-width of a 4:3 view: an orthographicSize of 3.2 gives about 4.27.

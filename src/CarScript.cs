@@ -47,7 +47,7 @@ public class CarScript : MonoBehaviour {
     /// </summary>
     private void createCarOfType(int pType)
     {
-        if (pType == (int)0)
+        if (pType == 0)
         {
 
             _carObject = GameObject.Instantiate(_CarPrefabs[pType], new Vector3(0, 0, 0),

@@ -49,7 +49,7 @@ public class Equalizer : MonoBehaviour
 		gameObject.GetComponent<SpectrumAnalyzer>().delegateFunction = spectrumReturned;
 		
 		// Any stored value other than 1, including an unset key, selects the built-in clip.
-		_PlayFromLibrary = ((PlayerPrefs.GetInt("PlayFromLibrary")==1)?true:false);
+		_PlayFromLibrary = PlayerPrefs.GetInt("PlayFromLibrary")==1;
 		
 		if(_PlayFromLibrary)
 		{

@@ -13,7 +13,7 @@ public class ScoreIndicator : MonoBehaviour
 		changeColorAction.actionWith(gameObject.GetComponent<TextMesh>().renderer.material,new Color(1,1,1,0),1);
 		
 		CMoveTo moveToAction = gameObject.AddComponent<CMoveTo>();
-		moveToAction.actionWith(gameObject,(Vector2)(gameObject.transform.position + new Vector3(0,2,0)),0.5f);
+		moveToAction.actionWith(gameObject,gameObject.transform.position + new Vector3(0,2,0),0.5f);
 		
 		CSpawnAction spawnAction = gameObject.AddComponent<CSpawnAction>();
 		// The fade over 1 s and the 0.5 s rise run together; the callback follows only after the

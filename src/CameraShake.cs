@@ -29,14 +29,13 @@ public class CameraShake : MonoBehaviour {
 			shakeTemp.x = RotValue;
 			shakeTemp.y = RotValue;
 			shakeTemp.z = RotValue;
-			Vector3 curEularAngles = shakeTemp;
-			transform.eulerAngles = OriginalRot + curEularAngles;
+			transform.eulerAngles = OriginalRot + shakeTemp;
 			
 			for(int i = 0;i<_OtherObjects.Length;i++)
 			{
 				// Sets absolute angles of 3.5 times the jitter rather than adding to each object's
 				// own rotation.
-				_OtherObjects[i].transform.eulerAngles = curEularAngles*3.5f;
+				_OtherObjects[i].transform.eulerAngles = shakeTemp*3.5f;
 			}
 			
 			ShakeIntensity -= ShakeDecay;

@@ -217,8 +217,7 @@ public class Equalizer : MonoBehaviour
 	
 	public string GetSongName()
 	{
-		string Team = _TextObject.GetComponent<TextMesh>().text;
-		return Team;
+		return _TextObject.GetComponent<TextMesh>().text;
 	}
 
 	void checkIfMusicStarted()

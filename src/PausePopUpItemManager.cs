@@ -50,8 +50,7 @@ public class PausePopUpItemManager : GUIItemsManager {
                 audio.PlayOneShot(audio.clip);
 
                 // Needs a PlayerPower component on the main camera.
-                PlayerPower _PlayerPower = Camera.mainCamera.GetComponent<PlayerPower>();
-                _PlayerPower.onPowerButton();
+                Camera.mainCamera.GetComponent<PlayerPower>().onPowerButton();
 			}
 		}
 	}

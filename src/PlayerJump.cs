@@ -41,13 +41,11 @@ public class PlayerJump : MonoBehaviour
 			}
 			else
 			{
-				int dir = 1;
-			
 				float val = Mathf.Sin(mfAngle);
 			
-				_TargetObjectTransform.Translate(0, _Amplitude * val * dir * Time.deltaTime, 0);
+				_TargetObjectTransform.Translate(0, _Amplitude * val * Time.deltaTime, 0);
 			
-				mfAngle += 1 * mfRate * Time.deltaTime;
+				mfAngle += mfRate * Time.deltaTime;
 			}
 		}
 	}

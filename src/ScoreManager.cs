@@ -60,9 +60,6 @@ public class ScoreManager : MonoBehaviour
 		// Zero scores are never stored.
 		if(finalScore == 0)return;
 		
-		string Date = string.Empty + finalScore;
-		string level = string.Empty + (miDifficulty+1);
-
 		string Team = _Equalizer.GetSongName();
 		
 		int iScoreRank = 11;

@@ -26,13 +26,13 @@ public class AspectCorrector : MonoBehaviour
 		}
 		if(_XCorrection)
 		{
-			float screeBaseAspectRet = baseAspectRatio.x/baseAspectRatio.y;
+			float screenBaseAspectRet = baseAspectRatio.x/baseAspectRatio.y;
 			float screenHeight;
 			float screenWidth;
 			screenWidth=Screen.width;
 			screenHeight=Screen.height;
 			float newAspectRet = screenWidth/screenHeight;
-			float ratioChange = newAspectRet/screeBaseAspectRet;
+			float ratioChange = newAspectRet/screenBaseAspectRet;
 			// Half-width of a 4:3 view: an orthographicSize of 3.2 gives about 4.27.
 			float startPosX = orthographicSize*4/3;
 			float newStartPosX = startPosX*ratioChange;

@@ -64,11 +64,11 @@ public class CarScript : MonoBehaviour {
 		newTime.actionWithDuration(7f);
 		newTime._frameRateDependant = true;
 
-		CCallFuncWithObj callYourMother = gameObject.AddComponent<CCallFuncWithObj>();
-		callYourMother.actionWithCallBack(PlayHover, _carObject);
+		CCallFuncWithObj callFunc = gameObject.AddComponent<CCallFuncWithObj>();
+		callFunc.actionWithCallBack(PlayHover, _carObject);
 
 		CSequence sequence = gameObject.AddComponent<CSequence>();
-		sequence.actionWithActions(newTime, callYourMother);
+		sequence.actionWithActions(newTime, callFunc);
 		sequence.runAction();
         }
         else
@@ -85,11 +85,11 @@ public class CarScript : MonoBehaviour {
             newTime.actionWithDuration(0.1f);
             newTime._frameRateDependant = true;
         
-            CCallFuncWithObj callYourMother = gameObject.AddComponent<CCallFuncWithObj>();
-            callYourMother.actionWithCallBack(PlayOpenAnimation, _carObject);
+            CCallFuncWithObj callFunc = gameObject.AddComponent<CCallFuncWithObj>();
+            callFunc.actionWithCallBack(PlayOpenAnimation, _carObject);
         
             CSequence sequence = gameObject.AddComponent<CSequence>();
-            sequence.actionWithActions(newTime, callYourMother);
+            sequence.actionWithActions(newTime, callFunc);
             sequence.runAction();
 
         }
@@ -104,11 +104,11 @@ public class CarScript : MonoBehaviour {
         newTime.actionWithDuration(11f);
         newTime._frameRateDependant = true;
 
-        CCallFuncWithObj callYourMother = gameObject.AddComponent<CCallFuncWithObj>();
-        callYourMother.actionWithCallBack(PlayHover, car);
+        CCallFuncWithObj callFunc = gameObject.AddComponent<CCallFuncWithObj>();
+        callFunc.actionWithCallBack(PlayHover, car);
 
         CSequence sequence = gameObject.AddComponent<CSequence>();
-        sequence.actionWithActions(newTime, callYourMother);
+        sequence.actionWithActions(newTime, callFunc);
         sequence.runAction();
     }
 

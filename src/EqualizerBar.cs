@@ -40,9 +40,9 @@ public class EqualizerBar : MonoBehaviour
 		
 		// Counts boxes from full volume downward; with a window of 1 and 10 units, a level of 0.3
 		// gives (1-0.3)/0.1 = 7.
-		int EqualsLevel=(int)((mfVolumeWindow-localVolumeLevel)/volumeLevelPerEqBox);
+		int equalizerLevel=(int)((mfVolumeWindow-localVolumeLevel)/volumeLevelPerEqBox);
 		
-		setEqualizerLevel( EqualsLevel );
+		setEqualizerLevel( equalizerLevel );
 	}
 	
 	void setEqualizerLevel( int plevel )

@@ -35,7 +35,7 @@ public class ObstacleManager : MonoBehaviour
 	/// Each obstacle carries a required level; above the player's setting it becomes a bonus
 	/// instead.
 	/// </summary>
-	private int miDifficulty = 0;//. 0 to 2
+	private int miDifficulty = 0;// 0 to 3
 	
 	// Use this for initialization
 	void Start () 

@@ -47,9 +47,9 @@ public class PathManager : MonoBehaviour
 	void Update ()
 	{
 		// Section index under the target; with size 434, z = 900 gives index 2.
-		int temp = (int)(_TargetGameObject.position.z / _PathObjectSize);
+		int targetPositionIndex = (int)(_TargetGameObject.position.z / _PathObjectSize);
 		
-		if(temp != miTargetPositionIndex)
+		if(targetPositionIndex != miTargetPositionIndex)
 		{
 			int randomRange = Random.Range(0,_PathPrefabArray.Length);
 			
@@ -57,7 +57,7 @@ public class PathManager : MonoBehaviour
 			{
 				randomRange = debugRoadType;
 			}
-			miTargetPositionIndex = temp;
+			miTargetPositionIndex = targetPositionIndex;
 			int indexValue = miTargetPositionIndex % _AllowedTrackSections;
 			
 			// The slot two ahead in the ring holds the section now behind the target, which is
@@ -65,16 +65,16 @@ public class PathManager : MonoBehaviour
 			Destroy(_PathArray[(indexValue + 2) % _AllowedTrackSections]);
 			
 			// The new section goes two sections past the one under the target, keeping road ahead.
-			GameObject temPathObject = Instantiate(_PathPrefabArray[randomRange], new Vector3(0,0,_PathObjectSize)*(miTargetPositionIndex+2), _PathPrefabArray[randomRange].transform.rotation) as GameObject;
+			GameObject pathObject = Instantiate(_PathPrefabArray[randomRange], new Vector3(0,0,_PathObjectSize)*(miTargetPositionIndex+2), _PathPrefabArray[randomRange].transform.rotation) as GameObject;
 			
-			MaterialBatching matObj = temPathObject.GetComponent<MaterialBatching>();
+			MaterialBatching matObj = pathObject.GetComponent<MaterialBatching>();
 			
 			if(matObj!=null)
 			{
 				matObj._SharedMaterial = _SharedMaterial;
 			}
 			
-			_PathArray[(indexValue+2)%_AllowedTrackSections] = temPathObject;
+			_PathArray[(indexValue+2)%_AllowedTrackSections] = pathObject;
 		}
 	}
 }

@@ -60,7 +60,7 @@ public class ScoreManager : MonoBehaviour
 		// Zero scores are never stored.
 		if(finalScore == 0)return;
 		
-		string Team = _Equalizer.GetSongName();
+		string songName = _Equalizer.GetSongName();
 		
 		int iScoreRank = 11;
 		bool bStartCheck = false;
@@ -94,7 +94,7 @@ public class ScoreManager : MonoBehaviour
 				PlayerPrefs.SetInt("HighScoreValue_"+i, iScore);
 			}
 			
-			PlayerPrefs.SetString("HighScoreTrack_"+iScoreRank, Team);
+			PlayerPrefs.SetString("HighScoreTrack_"+iScoreRank, songName);
 			PlayerPrefs.SetInt("HighScoreValue_"+iScoreRank, finalScore);
 			
 			Kongregate.SubmitStatistic("TotalScore", _Score);

@@ -161,7 +161,7 @@ public class BannerManager : MonoBehaviour
 		
 		_ObstacleArray[ miIndex ] = obstacle;
 		miIndex ++;
-		miIndex %=30;
+		miIndex %=_ObstacleArray.Length;
 		
 	}
 	
@@ -186,7 +186,7 @@ public class BannerManager : MonoBehaviour
 		
 		_ObstacleArray[ miIndex ] = obstacle;
 		miIndex ++;
-		miIndex %=30;
+		miIndex %=_ObstacleArray.Length;
 		
 	}
 

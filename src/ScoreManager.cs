@@ -12,12 +12,9 @@ public class ScoreManager : MonoBehaviour
 	public Equalizer _Equalizer;
 	public Material _SharedMaterial;
 	
-	private int miDifficulty;
-	
 	// Use this for initialization
 	void Start ()
 	{
-		miDifficulty = PlayerPrefs.GetInt("Difficulty");
 	}
 	
 	// Update is called once per frame
